@@ -70,11 +70,10 @@ namespace Crosstales.Games.OustSanta
             {
                 var response = postRequest.response;
 
-                // Any non-2xx status is treated as failure. The message says Statistic even though
-                // this is a log post.
+                // Any non-2xx status is treated as failure.
                 if (response.status < 200 || response.status >= 300)
                 {
-                    Debug.LogError("POST Statistic failed: " + response.status);
+                    Debug.LogError("POST Log failed: " + response.status);
                 }
             }
         }

@@ -73,11 +73,9 @@ namespace Crosstales.Games.OustSanta
             {
                 var response = postRequest.response;
 
-                // Failure message says Statistic, which makes trace failures look like statistic
-                // failures in the log.
                 if (response.status < 200 || response.status >= 300)
                 {
-                    Debug.LogError("POST Statistic failed: " + response.status);
+                    Debug.LogError("POST Trace failed: " + response.status);
                 }
             }
         }
