@@ -53,7 +53,7 @@ public class BackendTests
       poster.StartCoroutine(TraceService.Post("Click", "enemy", "DEBUG", "TEST"));
       Session.Until(() => Backend.Received.Count == 3);
       Assert.Equal(new[] { "log", "statistic", "trace" }, Backend.Received.Select(r => r.Split(' ')[0]).OrderBy(s => s));
-      Assert.All(Backend.Received, r => Assert.Matches(@"(?s)^\w+ \(application/xml\): <\?xml.*<gameId>600</gameId>", r));
+      Assert.All(Backend.Received, r => Assert.Matches(@"^\w+ \(application/xml\): <\?xml.*<gameId>600</gameId>", r));
     }
     finally
     {

@@ -47,10 +47,11 @@ static class Session
 
   static readonly Lazy<object> backend = new Lazy<object>(() => Backend.Start(Backend.Port));
 
-  /// <summary>The backend stand-in, in this process, with nothing received yet.</summary>
+  /// <summary>The backend stand-in, in this process, with nothing received yet; posts of earlier tests land first.</summary>
   public static void StartBackend()
   {
     _ = backend.Value;
+    Thread.Sleep(200);
     Backend.Received.Clear();
   }
 

@@ -34,7 +34,7 @@ public static class Backend
     foreach (string service in new[] { "log", "trace", "statistic" })
       app.MapPost("/" + service + "/v1.0", async (HttpRequest request) =>
       {
-        string line = service + " (" + request.ContentType + "): " + await new StreamReader(request.Body).ReadToEndAsync();
+        string line = service + " (" + request.ContentType + "): " + (await new StreamReader(request.Body).ReadToEndAsync()).ReplaceLineEndings(" ");
         Received.Enqueue(line);
         Console.WriteLine(line);
         return Results.StatusCode(201);
