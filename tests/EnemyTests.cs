@@ -132,6 +132,9 @@ public class EnemyTests
     var (lob, camera) = Launcher();
     Session.Run(0.2f);
     Host.Click(camera.WorldToScreenPoint(enemy.transform.position));
+    Host.Step(0.1f);
+    Vector3 below = new Vector3(lob.target.position.x, 0, lob.target.position.z);
+    Session.Near((below - camera.transform.position).normalized, camera.transform.forward);
     Session.Run(2);
     Assert.Equal("Hit", events.First());
     Assert.Empty(GameObject.FindGameObjectsWithTag("Projectile"));
