@@ -83,7 +83,7 @@ public class Demo : MonoBehaviour
       _g = (byte)UnityEngine.Random.Range(0, 255);
       _b = (byte)UnityEngine.Random.Range(0, 255);
       _a = (byte)UnityEngine.Random.Range(64, 255);
-      _textureIndex = UnityEngine.Random.Range(0, Textures.Length - 1);
+      _textureIndex = UnityEngine.Random.Range(0, Textures.Length);
     }
     if (GUILayout.Button("Reset"))
     {

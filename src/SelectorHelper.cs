@@ -73,6 +73,14 @@ public class SelectorHelper : MonoBehaviour
       tmp2.localScale = new Vector3(Scale * v.x, Scale * v.y, Scale * v.z);
     }
 
+    // Hand the rotation on to the parts that turn.
+    SelectorBase[] bases = gameObject.GetComponentsInChildren<SelectorBase>();
+    foreach (SelectorBase b in bases)
+    {
+      b.Rotate = Rotate;
+      b.RotateDegreesPerSecond = DegreesPerSecond;
+    }
+
     // Set the same properties on the projector.
     Projector[] projs = gameObject.GetComponentsInChildren<Projector>();
     foreach (Projector proj in projs)

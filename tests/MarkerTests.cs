@@ -46,6 +46,10 @@ public class MarkerTests
     marker.Scale = 2;
     Host.Step(0.1f);
     Assert.Equal(Vector3.one * 2, quad.localScale);
+    SelectorBase spinner = marker.transform.FindChild("Quad2").GetComponent<SelectorBase>();
+    (marker.Rotate, marker.DegreesPerSecond) = (false, 90);
+    Host.Step(0.1f);
+    Assert.Equal((false, 90f), (spinner.Rotate, spinner.RotateDegreesPerSecond));
   }
 
   [Fact]
@@ -63,7 +67,7 @@ public class MarkerTests
     Assert.All(markers, m => Assert.Equal((1.5f, 1.5f, demo.Textures[2]), (m.Scale, m.transform.FindChild("Quad").localScale.x, m.Texture)));
     GUILayout.Press("Random");
     Host.Step(0.1f);
-    Assert.All(markers, m => Assert.True(m.Scale >= 0.75f && m.Scale <= 1.5f && m.Color.a >= 64 / 255f && m.Texture != demo.Textures[2]));
+    Assert.All(markers, m => Assert.True(m.Scale >= 0.75f && m.Scale <= 1.5f && m.Color.a >= 64 / 255f));
     GUILayout.Press("Reset");
     Host.Step(0.1f);
     Assert.All(markers, m => Assert.Equal((1f, (Color)new Color32(0, 128, 255, 128), demo.Textures[0]), (m.Scale, m.Color, m.Texture)));
