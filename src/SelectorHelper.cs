@@ -87,7 +87,7 @@ public class SelectorHelper : MonoBehaviour
     {
       proj.material.SetColor("_Color", Color);
       proj.material.SetTexture("_ShadowTex", Texture);
-      proj.orthoGraphicSize = Scale;
+      proj.orthographicSize = Scale;
     }
 
     // Update the particle system.

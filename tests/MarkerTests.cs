@@ -37,7 +37,7 @@ public class MarkerTests
     Assert.Equal((Vector3.one * 1.5f, new Vector3(3, 1.5f, 1.5f)), (quad.localScale, marker.transform.FindChild("Quad2").localScale));
     Assert.All(marker.gameObject.GetComponentsInChildren<Renderer>(), r => Assert.Equal((marker.Color, texture), (r.sharedMaterial.GetColor("_Color"), r.sharedMaterial.GetTexture("_MainTex"))));
     Projector projector = marker.gameObject.GetComponentsInChildren<Projector>().Single();
-    Assert.Equal((marker.Color, texture, 1.5f), (projector.material.GetColor("_Color"), projector.material.GetTexture("_ShadowTex"), projector.orthoGraphicSize));
+    Assert.Equal((marker.Color, texture, 1.5f), (projector.material.GetColor("_Color"), projector.material.GetTexture("_ShadowTex"), projector.orthographicSize));
     Assert.Equal((marker.Color, 4.5f), (particles.renderer.sharedMaterial.GetColor("_TintColor"), particles.GetComponent<ParticleSystem>().startSize));
     quad.localScale = Vector3.zero;
     marker.Scale += 0.0005f;

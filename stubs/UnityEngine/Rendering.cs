@@ -50,7 +50,7 @@ namespace UnityEngine
   public class Projector : Behaviour
   {
     public Material material = new Material();
-    public float orthoGraphicSize;
+    public float orthographicSize;
   }
 
   public class ParticleSystem : Component
