@@ -112,20 +112,20 @@ public class Demo : MonoBehaviour
       GameObject[] walkerObjs = GameObject.FindGameObjectsWithTag("Walker");
       foreach (GameObject walkObj in walkerObjs)
       {
-        Walker w1 = walkObj.GetComponent<Walker>();
-        if (w1 == null)
+        Walker walker = walkObj.GetComponent<Walker>();
+        if (walker == null)
           continue;
 
         if (!_walk)
         {
-          w1.StopWalking();
-          w1.ResetPosition();
-          w1.enabled = false;
+          walker.StopWalking();
+          walker.ResetPosition();
+          walker.enabled = false;
         }
         else
         {
-          w1.enabled = true;
-          w1.StartWalking();
+          walker.enabled = true;
+          walker.StartWalking();
         }
       }
     }

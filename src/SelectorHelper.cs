@@ -54,23 +54,23 @@ public class SelectorHelper : MonoBehaviour
     }
 
     // Set the scale.
-    Transform tmp = this.transform.FindChild("Quad");
-    if (tmp != null)
+    Transform quad = this.transform.FindChild("Quad");
+    if (quad != null)
     {
-      tmp.localScale = new Vector3(Scale, Scale, Scale);
+      quad.localScale = new Vector3(Scale, Scale, Scale);
     }
 
-    Transform tmp2 = this.transform.FindChild("Quad2");
-    if (tmp2 != null)
+    Transform quad2 = this.transform.FindChild("Quad2");
+    if (quad2 != null)
     {
       Vector3 v = Vector3.one;
 
-      SelectorBase sb = tmp2.GetComponent<SelectorBase>();
+      SelectorBase sb = quad2.GetComponent<SelectorBase>();
       if (sb != null)
         v = sb.BaseScale;
 
       // Quad2 keeps its own proportions: BaseScale (2,1,1) at Scale 1.5 gives (3,1.5,1.5).
-      tmp2.localScale = new Vector3(Scale * v.x, Scale * v.y, Scale * v.z);
+      quad2.localScale = new Vector3(Scale * v.x, Scale * v.y, Scale * v.z);
     }
 
     // Hand the rotation on to the parts that turn.
@@ -91,12 +91,12 @@ public class SelectorHelper : MonoBehaviour
     }
 
     // Update the particle system.
-    Transform tmp3 = this.transform.FindChild("Particle System");
-    if (tmp3 != null)
+    Transform particles = this.transform.FindChild("Particle System");
+    if (particles != null)
     {
-      tmp3.renderer.sharedMaterial.SetColor("_TintColor", Color);
+      particles.renderer.sharedMaterial.SetColor("_TintColor", Color);
 
-      ParticleSystem ps = tmp3.GetComponent<ParticleSystem>();
+      ParticleSystem ps = particles.GetComponent<ParticleSystem>();
       // Particle size follows the marker at three times Scale.
       ps.startSize = 3 * Scale;
     }
