@@ -50,26 +50,26 @@ public class Demo : MonoBehaviour
     GUILayout.BeginHorizontal();
     GUILayout.Label("R", GUILayout.Width(24));
     // The byte cast truncates the slider's float, keeping each channel within 0 to 255.
-    _r = (byte)GUILayout.HorizontalSlider((float)_r, 0, 255);
+    _r = (byte)GUILayout.HorizontalSlider(_r, 0, 255);
     GUILayout.EndHorizontal();
     GUILayout.BeginHorizontal();
     GUILayout.Label("G", GUILayout.Width(24));
-    _g = (byte)GUILayout.HorizontalSlider((float)_g, 0, 255);
+    _g = (byte)GUILayout.HorizontalSlider(_g, 0, 255);
     GUILayout.EndHorizontal();
     GUILayout.BeginHorizontal();
     GUILayout.Label("B", GUILayout.Width(24));
-    _b = (byte)GUILayout.HorizontalSlider((float)_b, 0, 255);
+    _b = (byte)GUILayout.HorizontalSlider(_b, 0, 255);
     GUILayout.EndHorizontal();
     GUILayout.BeginHorizontal();
     GUILayout.Label("A", GUILayout.Width(24));
-    _a = (byte)GUILayout.HorizontalSlider((float)_a, 0, 255);
+    _a = (byte)GUILayout.HorizontalSlider(_a, 0, 255);
     GUILayout.EndHorizontal();
 
     GUILayout.Space(16);
     GUILayout.Label("Texture: " + _textureIndex);
     int tIdx = _textureIndex;
     // Needs at least one texture; the index stays between 0 and the last entry.
-    _textureIndex = (int)GUILayout.HorizontalSlider((float)_textureIndex, 0, (float)(Textures.Length - 1));
+    _textureIndex = (int)GUILayout.HorizontalSlider(_textureIndex, 0, Textures.Length - 1);
 
     GUILayout.Space(16);
     bool w = _walk;

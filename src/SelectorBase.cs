@@ -11,8 +11,6 @@ public class SelectorBase : MonoBehaviour
   public Vector3 BaseScale = Vector3.one;
 
 
-  public SelectorBase() : base() { }
-
   private void Reset()
   {
     Rotate = true;

@@ -69,7 +69,7 @@ namespace Crosstales.Games.OustSanta
 
             // Shows houses left out of a fixed total of 7. For example, HousesHit 2 gives "Houses:
             // 5/7". Going past 7 shows a negative count.
-            Houses.text = "Houses: " + (7 - (int)Context.Data.HousesHit) + "/7";
+            Houses.text = "Houses: " + (7 - Context.Data.HousesHit) + "/7";
 
             if (Context.Data.State == State.Menu)
             {

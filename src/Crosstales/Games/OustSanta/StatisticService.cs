@@ -91,7 +91,7 @@ namespace Crosstales.Games.OustSanta
             stat.supportsRenderToCubemap = SystemInfo.supportsRenderToCubemap;
             stat.supportsShadows = SystemInfo.supportsShadows;
             // supportsStencil is an int, so any nonzero value counts as true.
-            stat.supportsStencil = SystemInfo.supportsStencil == 0 ? false : true;
+            stat.supportsStencil = SystemInfo.supportsStencil != 0;
             stat.supportsVibration = SystemInfo.supportsVibration;
 
             // lastData is only filled after Input.location has been started. It is not started
